@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SceneConfig : MonoBehaviour
+{
+	public bool isEndGame;
+	public string nextSceneName;
+}

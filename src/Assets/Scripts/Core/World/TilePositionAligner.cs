@@ -1,0 +1,21 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class TilePositionAligner : MonoBehaviour {
+	
+	public float heighError;
+
+	void LateUpdate()
+	{
+		if (Application.isPlaying){
+			return;
+		}
+		BoxCollider2D collider = GetComponent<BoxCollider2D>();
+		if (collider != null) {
+			Vector3 myPos = transform.position;
+			myPos.x = myPos.x;
+			myPos.y = myPos.y - 0.23f + collider.size.y/2 - heighError;
+			transform.position = myPos;
+		}
+	}
+}

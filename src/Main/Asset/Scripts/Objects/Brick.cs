@@ -1,0 +1,267 @@
+using System;
+using DG.Tweening;
+using UnityEngine;
+
+public class Brick : ObjectBase
+{
+	public BrickType type;
+
+	public BoxBonusType blackBoxType;
+
+	private int spinnedCoin;
+
+	private bool moving;
+
+	public int maxCoin = -1;
+
+	public float starTime = 20f;
+
+	private BoxState state = BoxState.CLOSED;
+
+	private MeshRenderer mesh;
+
+	public bool IsMoving
+	{
+		get
+		{
+			return this.moving;
+		}
+	}
+
+	public override void DoStart()
+	{
+		this.mesh = base.GetComponent<MeshRenderer>();
+	}
+
+	protected void CheckAboveObject()
+	{
+		float num = 0.1f;
+		Vector2 vector = this.myTransform.position;
+		vector.y += this.heigh * 0.5f + num;
+		vector.x -= this.width * 0.5f;
+		RaycastHit2D raycastHit2D = Physics2D.Linecast(vector, vector + Vector2.right * this.width);
+		if (raycastHit2D.collider != null)
+		{
+			Collider2D collider = raycastHit2D.collider;
+			if (collider.CompareTag("Goomba"))
+			{
+				collider.GetComponent<Goomba>().FreeFallDeath();
+			}
+			else if (collider.CompareTag("Coin"))
+			{
+				Coin component = collider.GetComponent<Coin>();
+				if (component != null)
+				{
+					component.SpinUp(true, false);
+				}
+				CoinSwing component2 = collider.GetComponent<CoinSwing>();
+				if (component2 != null)
+				{
+					component2.SpinUp(true, false);
+				}
+			}
+		}
+	}
+
+	private void OnTriggerEnter2D(Collider2D col)
+	{
+		if (col.CompareTag("Player") && !this.moving && this.state == BoxState.CLOSED && base.CollideFromBelow(col))
+		{
+			base.gameObject.layer = LayerMask.NameToLayer("Background");
+			if (GameManager.Instance.Player.bodyState == BodyState.LARGE && this.type == BrickType.NORMAL)
+			{
+				base.Invoke("Breaking", 0.01f);
+			}
+			else
+			{
+				this.PingpongUpDown();
+			}
+		}
+	}
+
+	private void EmptyBrick()
+	{
+		this.animator.Play("empty_box");
+	}
+
+	public void PingpongUpDown()
+	{
+		SoundManager.Instance.playSfx("bump");
+		DG.Tweening.DOTween.Sequence().AppendInterval(0.01f).AppendCallback(delegate
+		{
+			this.moving = true;
+			float yDownValue = this.myTransform.position.y;
+			this.myTransform.DOMoveY(yDownValue + 0.2f, 0.1f, false).SetEase(Ease.Linear).OnComplete(delegate
+			{
+				this.CheckAboveObject();
+				this.myTransform.DOMoveY(yDownValue, 0.1f, false).SetEase(Ease.Linear).OnComplete(delegate
+				{
+					this.moving = false;
+					if (this.type == BrickType.COIN && this.state == BoxState.CLOSED)
+					{
+						this.spinnedCoin++;
+						if (this.spinnedCoin == this.maxCoin || this.maxCoin == -1)
+						{
+							this.state = BoxState.OPENED;
+							this.EmptyBrick();
+						}
+						else
+						{
+							this.SpinUpCoin();
+						}
+					}
+					else if (this.type == BrickType.BLACK_BOX)
+					{
+						if (GameManager.Instance.Player.bodyState == BodyState.LARGE)
+						{
+							this.Breaking();
+							this.ShowBox();
+						}
+					}
+					else if (this.type == BrickType.BOMB)
+					{
+						if (GameManager.Instance.Player.bodyState == BodyState.LARGE)
+						{
+							this.Breaking();
+							this.ExplosionBomb();
+						}
+					}
+					else if (this.type == BrickType.IMEDIATELY_COIN && this.state == BoxState.CLOSED)
+					{
+						if (this.spinnedCoin == this.maxCoin || this.maxCoin == -1)
+						{
+							this.state = BoxState.OPENED;
+							this.SpinUpCoin();
+							this.EmptyBrick();
+						}
+						else
+						{
+							this.SpinUpCoin();
+						}
+						this.spinnedCoin++;
+					}
+					else if (this.type == BrickType.IMEDIATELY_STAR && this.state == BoxState.CLOSED)
+					{
+						this.state = BoxState.OPENED;
+						this.EmptyBrick();
+						this.SpinUpStar();
+					}
+					else if (this.type == BrickType.IMEDIATELY_MUSHROOM && this.state == BoxState.CLOSED)
+					{
+						this.state = BoxState.OPENED;
+						this.EmptyBrick();
+						this.SpinUpMushroom();
+					}
+					else if (this.type == BrickType.IMEDIATELY_FLOWER && this.state == BoxState.CLOSED)
+					{
+						this.state = BoxState.OPENED;
+						this.EmptyBrick();
+						this.SpinUpFlower();
+					}
+					else if (this.type == BrickType.INVISIBLE_STAR && this.state == BoxState.CLOSED)
+					{
+						this.state = BoxState.OPENED;
+						this.mesh.enabled = true;
+						this.EmptyBrick();
+						this.SpinUpStar();
+					}
+					else if (this.type == BrickType.INVISIBLE_FLOWER && this.state == BoxState.CLOSED)
+					{
+						this.state = BoxState.OPENED;
+						this.mesh.enabled = true;
+						this.EmptyBrick();
+						this.SpinUpFlower();
+					}
+					else if (this.type == BrickType.INVISIBLE_MUSHROOM && this.state == BoxState.CLOSED)
+					{
+						this.state = BoxState.OPENED;
+						this.mesh.enabled = true;
+						this.EmptyBrick();
+						this.SpinUpMushroom();
+					}
+					else if (this.type == BrickType.INVISIBLE_COIN && this.state == BoxState.CLOSED)
+					{
+						this.state = BoxState.OPENED;
+						this.mesh.enabled = true;
+						this.EmptyBrick();
+						this.SpinUpCoin();
+					}
+				});
+			});
+		});
+	}
+
+	public void SpinUpStar()
+	{
+		PoolUtil.Spawn<Bonus>("StarBonus", this.myTransform.position).GrowUp().SetStarTime(this.starTime);
+	}
+
+	public void SpinUpFlower()
+	{
+		PoolUtil.Spawn<Bonus>("FlowerBonus", this.myTransform.position).GrowUp();
+	}
+
+	public void SpinUpMushroom()
+	{
+		PoolUtil.Spawn<Bonus>("MushRoom", this.myTransform.position).GrowUp();
+	}
+
+	public void ExplosionBomb()
+	{
+		PoolUtil.Spawn<Bomb>("Bomb", this.myTransform.position).Explosion();
+	}
+
+	public void ShowBox()
+	{
+		string text = string.Empty;
+		switch (this.blackBoxType)
+		{
+		case BoxBonusType.COIN_BONUS:
+			text = "CoinBox";
+			break;
+		case BoxBonusType.FLOWER_BONUS:
+			text = "FlowerBox";
+			break;
+		case BoxBonusType.MUSHROOM_BONUS:
+			text = "MushRoomBox";
+			break;
+		case BoxBonusType.STAR_BONUS:
+			text = "StarBox";
+			break;
+		}
+		BlackBox blackBox = PoolUtil.Spawn<BlackBox>(text, this.myTransform.position);
+		if (text == "StarBox")
+		{
+			blackBox.starTime = this.starTime;
+		}
+	}
+
+	public void SpinUpCoin()
+	{
+		if (this.type == BrickType.COIN || this.type == BrickType.IMEDIATELY_COIN || this.type == BrickType.INVISIBLE_COIN)
+		{
+			if (this.type == BrickType.IMEDIATELY_COIN || this.type == BrickType.INVISIBLE_COIN)
+			{
+				PoolUtil.Spawn<Coin>("Coin", this.myTransform.position).SpinUp(true, true);
+			}
+			else
+			{
+				PoolUtil.Spawn<Coin>("Coin", this.myTransform.position);
+			}
+		}
+	}
+
+	public void Breaking()
+	{
+		SoundManager.Instance.playSfx("destroy_block");
+		PoolUtil.Spawn<BrickBreaker>("BrickBreaker", this.myTransform.position).Break();
+		this.CheckAboveObject();
+		this.mesh.enabled = false;
+		base.Invoke("OnAutoRelease", 0.1f);
+	}
+
+	private void OnAutoRelease()
+	{
+		UnityEngine.Object.Destroy(base.gameObject);
+	}
+}
