@@ -137,7 +137,7 @@ public static class Scenes
 			brick.maxCoin = kinds[i] == BrickType.COIN ? 3 : -1;
 			brick.blackBoxType = BoxBonusType.MUSHROOM_BONUS;
 		}
-		Walker(Make("Goomba", 21, 2.261f, "Goomba")).AddComponent<Goomba>();
+		Walker(Make("Goomba", 21, 2.26f, "Goomba")).AddComponent<Goomba>();
 		foreach (float x in new[] { 2f, 2.5f, 40.5f })
 		{
 			GameObject coin = Make("CoinSwing", x, 0.5f, "Coin");
