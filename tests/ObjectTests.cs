@@ -23,14 +23,15 @@ public class ObjectTests : LevelTest
 		Bump("Brick1_NORMAL");
 		Assert.Equal(normal, Named("Brick1_NORMAL").position);
 		Assert.Contains("sound: bump", Output);
+		Assert.Equal(100, PrefManager.CurrentScore());
 
 		Bump("Brick2_COIN");
 		Assert.Equal(Named("Brick2_COIN").position, Spawned<Coin>().transform.position);
 		Bump("Brick3_IMEDIATELY_COIN");
-		Assert.Equal(100, PrefManager.CurrentScore());
+		Assert.Equal(200, PrefManager.CurrentScore());
 		Bump("Brick7_INVISIBLE_COIN");
 		Assert.True(Named("Brick7_INVISIBLE_COIN").GetComponent<MeshRenderer>().enabled);
-		Assert.Equal(200, PrefManager.CurrentScore());
+		Assert.Equal(300, PrefManager.CurrentScore());
 		Bump("Brick6_IMEDIATELY_STAR");
 		Assert.Equal(BonusType.STAR, Spawned<Bonus>().type);
 		Assert.Equal("empty_box", Named("Brick6_IMEDIATELY_STAR").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);

@@ -85,8 +85,9 @@ public static class Program
 			tk2dSpriteAnimationClip clip = player.animator.CurrentClip;
 			Console.WriteLine("player " + player.transform.position + " state " + player.State + " body " + player.bodyState
 				+ " star " + player.IsStarBonus + " flower " + player.IsFlowerBonus + " shots " + player.maxShotCount
-				+ " animation " + (clip != null ? clip.name : "none"));
+				+ " animation " + (clip != null ? clip.name : "none") + " swimming " + player.isSwimEnable);
 		}
+		if (Camera.main != null) Console.WriteLine("camera " + Camera.main.transform.position + " background " + Camera.main.backgroundColor);
 		HudManager hud = UnityEngine.Object.FindObjectOfType<HudManager>();
 		if (hud != null)
 			Console.WriteLine("hud world " + hud.world.text + " coins " + hud.coin.text + " score " + hud.marioScore.text

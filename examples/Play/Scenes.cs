@@ -138,9 +138,9 @@ public static class Scenes
 			brick.blackBoxType = BoxBonusType.MUSHROOM_BONUS;
 		}
 		Walker(Make("Goomba", 21, 2.26f, "Goomba")).AddComponent<Goomba>();
-		foreach (float x in new[] { 2f, 2.5f, 40.5f })
+		foreach (Vector2 at in new[] { new Vector2(2, 0.5f), new Vector2(2.5f, 0.5f), new Vector2(40.5f, 0.5f), new Vector2(3, 2.261f) })
 		{
-			GameObject coin = Make("CoinSwing", x, 0.5f, "Coin");
+			GameObject coin = Make("CoinSwing", at.x, at.y, "Coin");
 			Box(coin, 0.3f, 0.4f, true);
 			coin.AddComponent<CoinSwing>();
 		}
