@@ -37,7 +37,7 @@ public class ObjectTests : LevelTest
 		Assert.Equal("empty_box", Named("Brick6_IMEDIATELY_STAR").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
 
 		Transform goomba = Named("Goomba");
-		Bump("Brick10_NORMAL");
+		Bump("Brick12_NORMAL");
 		Assert.False(goomba.GetComponent<Collider2D>().enabled);
 		Assert.Equal(3f, goomba.GetComponent<Rigidbody2D>().gravityScale);
 	}
@@ -76,7 +76,7 @@ public class ObjectTests : LevelTest
 		Transform goomba = Named("Goomba");
 		Rigidbody2D body = goomba.GetComponent<Rigidbody2D>();
 		Assert.Equal(0f, body.velocity.x);
-		Place(17, 0.231f);
+		Place(21, 0.231f);
 		Assert.True(body.velocity.x < 0);
 		if (how == "stomp")
 		{
@@ -86,7 +86,7 @@ public class ObjectTests : LevelTest
 		}
 		else
 		{
-			Host.Step(80);
+			Host.Step(100);
 			if (how == "fire") Hold(KeyCode.A, 1);
 			if (how == "star") player.OnGetStarBonus(5);
 			if (how != "fire") Place(goomba.position.x, 0.231f);

@@ -126,7 +126,7 @@ public static class Scenes
 		Solid("Ground", 17.5f, -0.5f, 45, 1);
 		BrickType[] kinds = { BrickType.NORMAL, BrickType.COIN, BrickType.IMEDIATELY_COIN, BrickType.IMEDIATELY_MUSHROOM,
 			BrickType.IMEDIATELY_FLOWER, BrickType.IMEDIATELY_STAR, BrickType.INVISIBLE_COIN, BrickType.BLACK_BOX, BrickType.BOMB,
-			BrickType.NORMAL, BrickType.INVISIBLE_MUSHROOM, BrickType.INVISIBLE_FLOWER, BrickType.INVISIBLE_STAR };
+			BrickType.INVISIBLE_MUSHROOM, BrickType.INVISIBLE_FLOWER, BrickType.NORMAL, BrickType.INVISIBLE_STAR };
 		for (int i = 0; i < kinds.Length; i++)
 		{
 			GameObject brickObject = Solid("Brick" + (i + 1) + "_" + kinds[i], 3 + 2 * i, 1.83f, 0.46f, 0.46f);
@@ -137,7 +137,7 @@ public static class Scenes
 			brick.maxCoin = kinds[i] == BrickType.COIN ? 3 : -1;
 			brick.blackBoxType = BoxBonusType.MUSHROOM_BONUS;
 		}
-		Walker(Make("Goomba", 21, 2.26f, "Goomba")).AddComponent<Goomba>();
+		Walker(Make("Goomba", 25, 2.26f, "Goomba")).AddComponent<Goomba>();
 		foreach (Vector2 at in new[] { new Vector2(2, 0.5f), new Vector2(2.5f, 0.5f), new Vector2(40.5f, 0.5f), new Vector2(3, 2.261f) })
 		{
 			GameObject coin = Make("CoinSwing", at.x, at.y, "Coin");

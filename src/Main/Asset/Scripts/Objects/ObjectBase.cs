@@ -38,36 +38,21 @@ public class ObjectBase : MonoBehaviour
 
 	public bool CollideFromBelow(Collider2D col)
 	{
-		return this.Touches(col, true, false);
+		return col.bounds.max.y <= this.myCollider.bounds.center.y;
 	}
 
 	public bool CollideFromAbove(Collider2D col)
 	{
-		return this.Touches(col, true, true);
+		return col.bounds.min.y >= this.myCollider.bounds.center.y;
 	}
 
 	public bool CollideFromLeft(Collider2D col)
 	{
-		return this.Touches(col, false, false);
+		return col.bounds.max.x <= this.myCollider.bounds.center.x;
 	}
 
 	public bool CollideFromRight(Collider2D col)
 	{
-		return this.Touches(col, false, true);
-	}
-
-	// the side is the one across the axis of least overlap
-	private bool Touches(Collider2D col, bool vertical, bool positive)
-	{
-		Bounds me = this.myCollider.bounds;
-		Bounds other = col.bounds;
-		float overlapX = Mathf.Min(me.max.x, other.max.x) - Mathf.Max(me.min.x, other.min.x);
-		float overlapY = Mathf.Min(me.max.y, other.max.y) - Mathf.Max(me.min.y, other.min.y);
-		if ((overlapY <= overlapX) != vertical)
-		{
-			return false;
-		}
-		float delta = vertical ? other.center.y - me.center.y : other.center.x - me.center.x;
-		return positive ? delta > 0f : delta < 0f;
+		return col.bounds.min.x >= this.myCollider.bounds.center.x;
 	}
 }
