@@ -82,7 +82,7 @@ public static class Program
 		Player player = UnityEngine.Object.FindObjectOfType<Player>();
 		if (player != null)
 		{
-			tk2dSpriteAnimationClip clip = player.animator.CurrentClip;
+			tk2dSpriteAnimationClip clip = player.animator != null ? player.animator.CurrentClip : null;
 			Console.WriteLine("player " + player.transform.position + " state " + player.State + " body " + player.bodyState
 				+ " star " + player.IsStarBonus + " flower " + player.IsFlowerBonus + " shots " + player.maxShotCount
 				+ " animation " + (clip != null ? clip.name : "none") + " swimming " + player.isSwimEnable);
@@ -95,7 +95,7 @@ public static class Program
 		int level = PrefManager.GetCurrentLevel();
 		Console.WriteLine("saved mode " + PrefManager.GetGameMode() + " level " + level + " (" + PrefManager.LevelToSceneName(level)
 			+ ") lives " + PrefManager.CurrentLife() + " coins " + PrefManager.CurrentCoin() + " score " + PrefManager.CurrentScore()
-			+ " checkpoint " + PrefManager.GetCurrentCheckPoint() + " high score " + PrefManager.GetLevelHighScore(level - 1)
+			+ " checkpoint " + PrefManager.GetCurrentCheckPoint() + " last level's high score " + PrefManager.GetLevelHighScore(level - 1)
 			+ " paused " + (Time.timeScale == 0));
 	}
 }
