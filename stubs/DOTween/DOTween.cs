@@ -80,11 +80,7 @@ namespace DG.Tweening
 
 		public static void Kill(object target, bool complete = false)
 		{
-			foreach (Tween t in running.FindAll(t => t.target != null && t.target.Equals(target)))
-			{
-				running.Remove(t);
-				if (complete) { t.Step(float.MaxValue); t.onComplete?.Invoke(); }
-			}
+			running.RemoveAll(t => t.target != null && t.target.Equals(target));
 		}
 
 		// callbacks may start or kill tweens meanwhile
