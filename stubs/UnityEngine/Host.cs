@@ -108,14 +108,14 @@ namespace UnityEngine
 		// two live colliders, one a trigger, one on an object with a Rigidbody2D, touching or overlapping
 		static void Triggers()
 		{
-			var live = LiveColliders().Select(c => (c, c.bounds)).ToList();
+			var live = LiveColliders().Select(c => (c, c.bounds, body: c.GetComponent<Rigidbody2D>() != null)).ToList();
 			var now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < live.Count; i++)
 				for (int j = i + 1; j < live.Count; j++)
 				{
 					Collider2D a = live[i].c, b = live[j].c;
 					if (a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger)) continue;
-					if (a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null) continue;
+					if (!live[i].body && !live[j].body) continue;
 					if (Physics2D.Touch(live[i].bounds, live[j].bounds)) now.Add((a, b));
 				}
 			foreach (var pair in contacts.Where(p => !now.Contains(p)).ToList()) Contact(pair, "OnTriggerExit2D");

@@ -103,12 +103,12 @@ public class BaseEnemy : DynamicObjectBase
 			return;
 		}
 		Bounds bounds = this.myCollider.bounds;
-		this.DoTriggerExit(col, this.HasGround(bounds.min.x), this.HasGround(bounds.max.x));
+		this.DoTriggerExit(col, this.HasGround(bounds.min.x, bounds.min.y), this.HasGround(bounds.max.x, bounds.min.y));
 	}
 
-	private bool HasGround(float x)
+	private bool HasGround(float x, float bottom)
 	{
-		Collider2D below = Physics2D.Raycast(new Vector2(x, this.myCollider.bounds.min.y - 0.01f), -Vector2.up, 0.1f).collider;
+		Collider2D below = Physics2D.Raycast(new Vector2(x, bottom - 0.01f), -Vector2.up, 0.1f).collider;
 		return below != null && below.CompareTag("Platform");
 	}
 }
