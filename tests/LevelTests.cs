@@ -174,6 +174,8 @@ public class LevelTests : LevelTest
 		Assert.Equal(2, PrefManager.GetCurrentCheckPoint());
 		Assert.Equal(700, PrefManager.GetLevelHighScore(5));
 		Assert.Equal(700, PrefManager.GetScore());
+		Host.Step(130);
+		Assert.Equal("Level_2.2", Application.loadedLevelName);
 	}
 
 	[Fact]

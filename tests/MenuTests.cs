@@ -39,6 +39,8 @@ public class MenuTests : GameTest
 		Assert.True(PrefManager.GetBool(PrefKey.ResetGame, false));
 		Assert.Equal(new[] { 1, 3, 0, 1 }, new[] { PrefManager.GetCurrentLevel(), PrefManager.CurrentLife(), PrefManager.CurrentCoin(), PrefManager.GetCurrentCheckPoint() });
 		Assert.False(PrefManager.IsLargeBody());
+		Host.Step(130);
+		Assert.Equal("Level_1.1", Application.loadedLevelName);
 	}
 
 	[Theory]

@@ -10,7 +10,7 @@ public static class Scenes
 	{
 		Host.Scenes["Home"] = name => BuildHome();
 		Host.Scenes["Mode"] = name => BuildMode();
-		Host.Scenes["Info"] = name => { };
+		Host.Scenes["Info"] = name => Make("Info").AddComponent<InfoScene>();
 		Host.Scenes["Level"] = name => BuildLevel();
 	}
 

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class InfoScene : MonoBehaviour {
+
+	public float delay = 2f;
+
+    void Start() {
+        Invoke("LoadLevelScene", delay);
+    }
+
+    void LoadLevelScene() {
+        Application.LoadLevel(PrefManager.LevelToSceneName(PrefManager.GetCurrentLevel()));
+    }
+}
