@@ -72,7 +72,7 @@ namespace UnityEngine
 				if (Live(t.owner)) Resume(t);
 			}
 			Tweens?.Invoke();
-			foreach (Rigidbody2D body in objects.Where(g => g.Alive && g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody2D>().ToList()) body.Step(Time.deltaTime);
+			foreach (Rigidbody2D body in LiveComponents().OfType<Rigidbody2D>().ToList()) body.Step(Time.deltaTime);
 			Triggers();
 			foreach (MonoBehaviour m in Behaviours().Where(m => m.started && m.enabled).ToList()) if (Live(m)) Send(m, "LateUpdate");
 			foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
@@ -95,15 +95,15 @@ namespace UnityEngine
 
 		static bool Live(MonoBehaviour m) { return m && m.gameObject.activeInHierarchy; }
 
-		static IEnumerable<MonoBehaviour> Behaviours()
+		// the components of the scene's live, active objects
+		internal static IEnumerable<Component> LiveComponents()
 		{
-			return objects.Where(g => g.Alive && g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>();
+			return objects.Where(g => g.Alive && g.activeInHierarchy).SelectMany(g => g.components);
 		}
 
-		internal static IEnumerable<Collider2D> LiveColliders()
-		{
-			return objects.Where(g => g.Alive && g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider2D>().Where(c => c.enabled);
-		}
+		static IEnumerable<MonoBehaviour> Behaviours() { return LiveComponents().OfType<MonoBehaviour>(); }
+
+		internal static IEnumerable<Collider2D> LiveColliders() { return LiveComponents().OfType<Collider2D>().Where(c => c.enabled); }
 
 		// two live colliders, one a trigger, one on an object with a Rigidbody2D, touching or overlapping
 		static void Triggers()

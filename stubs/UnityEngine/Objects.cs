@@ -31,7 +31,7 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
-			return Host.objects.Where(g => g.Alive && g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
+			return Host.LiveComponents().OfType<T>().ToArray();
 		}
 
 		// Clones the whole hierarchy of the original and points the clones' fields that named the
