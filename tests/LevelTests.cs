@@ -95,6 +95,23 @@ public class LevelTests : LevelTest
 	}
 
 	[Fact]
+	public void AJumpFromTheGroundWhileStillSlowingKeepsTheDoubleJump()
+	{
+		PrefManager.SetBool(PrefKey.DoubleJumpEnable, true);
+		Play();
+		Hold(KeyCode.Space, 1);
+		Hold(KeyCode.RightArrow, 44);
+		Host.Step(3);
+		Assert.True(player.Controller.isGrounded && player.IsJumping);
+		Hold(KeyCode.Space, 1);
+		Host.Step(9);
+		Hold(KeyCode.Space, 1);
+		float highest = 0;
+		for (int i = 0; i < 60; i++, Host.Step(1)) highest = Mathf.Max(highest, Position.y);
+		Assert.InRange(highest, 3.33f, 3.53f);
+	}
+
+	[Fact]
 	public void PowerUpsGrowArmAndStarThePlayerAndHitsTakeThemBack()
 	{
 		Play();

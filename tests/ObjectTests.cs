@@ -25,13 +25,18 @@ public class ObjectTests : LevelTest
 		Assert.Contains("sound: bump", Output);
 		Assert.Equal(100, PrefManager.CurrentScore());
 
+		// a coin a bump, up to its three, and none left in the brick
 		Bump("Brick2_COIN");
-		Assert.Equal(Named("Brick2_COIN").position, Spawned<Coin>().transform.position);
+		Bump("Brick2_COIN");
+		Bump("Brick2_COIN");
+		Assert.Null(Spawned<Coin>());
+		Assert.Equal(400, PrefManager.CurrentScore());
+		Assert.Equal("empty_box", Named("Brick2_COIN").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
 		Bump("Brick3_IMEDIATELY_COIN");
-		Assert.Equal(200, PrefManager.CurrentScore());
+		Assert.Equal(500, PrefManager.CurrentScore());
 		Bump("Brick7_INVISIBLE_COIN");
 		Assert.True(Named("Brick7_INVISIBLE_COIN").GetComponent<MeshRenderer>().enabled);
-		Assert.Equal(300, PrefManager.CurrentScore());
+		Assert.Equal(600, PrefManager.CurrentScore());
 		Bump("Brick6_IMEDIATELY_STAR");
 		Assert.Equal(BonusType.STAR, Spawned<Bonus>().type);
 		Assert.Equal("empty_box", Named("Brick6_IMEDIATELY_STAR").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
@@ -113,6 +118,8 @@ public class ObjectTests : LevelTest
 		Host.Step(30);
 		Assert.False(bat.GetComponent<Collider2D>().enabled);
 		Assert.Equal(100, PrefManager.CurrentScore());
+		Host.Step(120);
+		Assert.Equal(-1f, bat.localScale.x);
 	}
 
 	[Fact]
@@ -131,6 +138,9 @@ public class ObjectTests : LevelTest
 		Host.Step(220);
 		Assert.False(bullet.gameObject.activeSelf);
 		Assert.Equal(Vector3.zero, bullet.transform.position);
+		Vector3 scale = bullet.GetComponent<tk2dSprite>().scale;
+		Host.Step(240);
+		Assert.Equal(scale, bullet.GetComponent<tk2dSprite>().scale);
 	}
 
 	[Fact]
@@ -177,6 +187,7 @@ public class ObjectTests : LevelTest
 	public void TheDownPipeLeadsIntoTheWaterBonusMapAndTheSidePipeBack()
 	{
 		Play();
+		Find<MapManager>().cameraMaxXAndY = new Vector2(209, -18);
 		Color sky = Camera.main.backgroundColor;
 		Place(30, 1.75f);
 		Hold(KeyCode.DownArrow, 5);
@@ -188,6 +199,7 @@ public class ObjectTests : LevelTest
 
 		Host.Step(200);
 		Place(213.3f, -19.77f);
+		Assert.Equal(211f, Camera.main.transform.position.x);
 		Hold(KeyCode.RightArrow, 30);
 		Host.Step(130);
 		Assert.Equal(sky, Camera.main.backgroundColor);

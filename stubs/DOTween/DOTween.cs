@@ -38,7 +38,7 @@ namespace DG.Tweening
 		readonly List<Tween> items = new List<Tween>();
 		int index;
 
-		internal override bool Dead { get { return index < items.Count && items[index].Dead; } }
+		internal override bool Dead { get { return base.Dead || index < items.Count && items[index].Dead; } }
 
 		internal override float Step(float dt)
 		{
@@ -60,6 +60,7 @@ namespace DG.Tweening
 	{
 		public static T SetEase<T>(this T t, Ease e) where T : Tween { t.ease = e; return t; }
 		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
+		public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
 	}
 
 	public static class DOTween

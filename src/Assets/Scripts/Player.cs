@@ -326,7 +326,7 @@ public class Player : MonoBehaviour {
 							}
 
 							if (jump) {
-								if (state == CharacterState.JUMPING) {
+								if (state == CharacterState.JUMPING && !controller.isGrounded) {
 									doubleJumpReset = true;
 									jumpCount = 2;
 								} else {

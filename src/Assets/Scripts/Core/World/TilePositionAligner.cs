@@ -4,10 +4,11 @@ using UnityEngine;
 public class TilePositionAligner : MonoBehaviour {
 	
 	public float heighError;
+	public bool aligned;// set once the tile is aligned, kept with the scene
 
 	void LateUpdate()
 	{
-		if (Application.isPlaying){
+		if (Application.isPlaying || aligned){
 			return;
 		}
 		BoxCollider2D collider = GetComponent<BoxCollider2D>();
@@ -16,6 +17,7 @@ public class TilePositionAligner : MonoBehaviour {
 			myPos.x = myPos.x;
 			myPos.y = myPos.y - 0.23f + collider.size.y/2 - heighError;
 			transform.position = myPos;
+			aligned = true;
 		}
 	}
 }

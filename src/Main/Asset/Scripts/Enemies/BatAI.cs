@@ -47,7 +47,7 @@ public class BatAI : BaseEnemy
 	private void InvertFly()
 	{
 		DG.Tweening.Sequence sequence = DOTween.Sequence();
-		sequence.AppendInterval(this.duration).OnComplete(delegate()
+		sequence.AppendInterval(this.duration).SetTarget(base.gameObject).OnComplete(delegate()
 		{
 			this.movingLeft = !this.movingLeft;
 			if (this.movingLeft)

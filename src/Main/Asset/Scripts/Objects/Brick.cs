@@ -103,6 +103,7 @@ public class Brick : ObjectBase
 						if (this.spinnedCoin == this.maxCoin || this.maxCoin == -1)
 						{
 							this.state = BoxState.OPENED;
+							this.SpinUpCoin();
 							this.EmptyBrick();
 						}
 						else
@@ -246,7 +247,7 @@ public class Brick : ObjectBase
 			}
 			else
 			{
-				PoolUtil.Spawn<Coin>("Coin", this.myTransform.position);
+				PoolUtil.Spawn<Coin>("Coin", this.myTransform.position).SpinUp(true, true);
 			}
 		}
 	}

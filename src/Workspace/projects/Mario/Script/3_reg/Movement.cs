@@ -46,7 +46,7 @@ public class Movement : MonoBehaviour {
 
     void FlipX() {
         DG.Tweening.Sequence FlipXSequence = DOTween.Sequence();
-        FlipXSequence.AppendInterval(duration).OnComplete(() => {
+        FlipXSequence.AppendInterval(duration).SetTarget(this).OnComplete(() => {
             movingLeft = !movingLeft;
             if (movingLeft) {
                 sprite.scale = Vector3.one;

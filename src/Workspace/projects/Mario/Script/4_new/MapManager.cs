@@ -49,7 +49,7 @@ public class MapManager : MonoBehaviour
             cameraFolow.minXAndY = cameraMinXAndY;
         }
 
-        cameraFolow.ChangeConfig(cameraMaxXAndY, maxableY);
+        cameraFolow.ChangeConfig(cameraFolow.maxXAndY, maxableY);
         if (isWaterMap) {
             cameraFolow.GetComponent<Camera>().backgroundColor = Color.blue;
         } else {
