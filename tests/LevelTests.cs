@@ -84,14 +84,19 @@ public class LevelTests : LevelTest
 	{
 		PrefManager.SetBool(PrefKey.DoubleJumpEnable, enabled);
 		Play();
-		float highest = 0;
 		for (int press = 0; press < presses; press++)
 		{
 			Hold(KeyCode.Space, 1);
 			Host.Step(9);
 		}
+		Assert.InRange(HighestInASecond(), top - 0.1f, top + 0.1f);
+	}
+
+	float HighestInASecond()
+	{
+		float highest = 0;
 		for (int i = 0; i < 60; i++, Host.Step(1)) highest = Mathf.Max(highest, Position.y);
-		Assert.InRange(highest, top - 0.1f, top + 0.1f);
+		return highest;
 	}
 
 	[Fact]
@@ -106,9 +111,7 @@ public class LevelTests : LevelTest
 		Hold(KeyCode.Space, 1);
 		Host.Step(9);
 		Hold(KeyCode.Space, 1);
-		float highest = 0;
-		for (int i = 0; i < 60; i++, Host.Step(1)) highest = Mathf.Max(highest, Position.y);
-		Assert.InRange(highest, 3.33f, 3.53f);
+		Assert.InRange(HighestInASecond(), 3.33f, 3.53f);
 	}
 
 	[Fact]
