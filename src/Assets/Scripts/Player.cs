@@ -13,8 +13,8 @@ public class Player : MonoBehaviour {
 	public bool isSwimEnable = false;
 	public BodyState bodyState;
 
-	public static float STAND_SLIPER_SKILL_WIDTH = 0.02f;
-	public static float DEFAULT_SKILL_WIDTH = 0.01f;
+	public static float STAND_SLIPER_SKIN_WIDTH = 0.02f;
+	public static float DEFAULT_SKIN_WIDTH = 0.01f;
 
 	protected bool isStarBonus = false;
 	protected bool isFlowerBonus = false;
@@ -100,7 +100,7 @@ public class Player : MonoBehaviour {
 
 	protected bool isBliking = false;
 	protected Vector3 currentScale;
-    protected HudManager command;
+    protected HudManager hud;
 
 	protected Collider2D myCollider2D;
     public MeshRenderer myMesh;
@@ -147,7 +147,7 @@ public class Player : MonoBehaviour {
 		playerTween = GetComponent<PipeMovement>();
 		controller = GetComponent<CharacterController2D>();
 		scaler 	 = GetComponent<Scaler>();
-		command  = GameManager.Instance.refHUD();
+		hud      = GameManager.Instance.refHUD();
 		animator.AnimationEventTriggered = this.HandlerAnimationEvent;
 		myTransform = transform;
         myMesh = this.GetComponent<MeshRenderer>();
@@ -548,10 +548,10 @@ public class Player : MonoBehaviour {
 			}
 
 			maxShotCount -= 1;
-			command.UpdateShot(maxShotCount);
+			hud.UpdateShot(maxShotCount);
 			if (maxShotCount == 0) {
 				isFlowerBonus = false;
-				command.HideFireButton();
+				hud.HideFireButton();
 			}
 
 			Invoke("OnFireFinish",0.16f);
@@ -598,9 +598,9 @@ public class Player : MonoBehaviour {
 	public void OnGetFlowerBonus() {
 		isFlowerBonus = true;
 		maxShotCount = 100;
-		command.UpdateShot(maxShotCount);
-		command.BlinkHand();
-		command.ShowFireButton();
+		hud.UpdateShot(maxShotCount);
+		hud.BlinkHand();
+		hud.ShowFireButton();
 		if (!isStarBonus) {
 			Blinking();
 		}
@@ -706,8 +706,8 @@ public class Player : MonoBehaviour {
 		} else if (isFlowerBonus) {
 			isFlowerBonus = false;
 			maxShotCount = 0;
-			command.UpdateShot(maxShotCount);
-			command.HideFireButton();
+			hud.UpdateShot(maxShotCount);
+			hud.HideFireButton();
 		}
 	}
 
@@ -767,10 +767,10 @@ public class Player : MonoBehaviour {
 		isFlowerBonus = PrefManager.IsFlowerBonus();
 		maxShotCount = PrefManager.GetInt(PrefKey.CurrentShot, 0);
 		if (isFlowerBonus) {
-			command.ShowFireButton();
-			command.UpdateShot(maxShotCount);
+			hud.ShowFireButton();
+			hud.UpdateShot(maxShotCount);
 		} else {
-			command.HideFireButton();
+			hud.HideFireButton();
 		}
 	}
 
@@ -805,11 +805,11 @@ public class Player : MonoBehaviour {
 	}
 
 	public void IncreaseSkinWidth() {
-		GetComponent<CharacterController2D>().skinWidth = Player.STAND_SLIPER_SKILL_WIDTH;
+		GetComponent<CharacterController2D>().skinWidth = Player.STAND_SLIPER_SKIN_WIDTH;
 	}
 
-	public void ResetSkillWidth() {
-		GetComponent<CharacterController2D>().skinWidth = Player.DEFAULT_SKILL_WIDTH;
+	public void ResetSkinWidth() {
+		GetComponent<CharacterController2D>().skinWidth = Player.DEFAULT_SKIN_WIDTH;
 	}
 
 	public void ReoderLayer(int order) {

@@ -22,7 +22,7 @@ public class DynamicBrigde : ObjectBase
 	{
 		if (this.playerStandOn && col.CompareTag("Player") && !GameManager.Instance.Player.IsGround())
 		{
-			this.player.ResetSkillWidth();
+			this.player.ResetSkinWidth();
 			this.playerStandOn = false;
 			this.StopBrigde();
 		}
