@@ -64,7 +64,7 @@ public class PrefManager : MonoBehaviour
 	}
 	#endregion
 
-    #region Phase 2
+    #region progress
 
     public static void SavePlayerState(Player player) {
         GameMode mode = GetGameMode();
