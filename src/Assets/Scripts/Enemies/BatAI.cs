@@ -36,12 +36,12 @@ public class BatAI : BaseEnemy
 
 	public static float CalcDurationByPath(HOPath movePath, float speed)
 	{
-		float num = 0f;
+		float length = 0f;
 		for (int i = 0; i < movePath.Points.Length - 1; i++)
 		{
-			num += Vector3.Distance(movePath.Points[i], movePath.Points[i + 1]);
+			length += Vector3.Distance(movePath.Points[i], movePath.Points[i + 1]);
 		}
-		return num / speed;
+		return length / speed;
 	}
 
 	private void InvertFly()
@@ -110,7 +110,7 @@ public class BatAI : BaseEnemy
 			base.GetComponent<Rigidbody2D>().AddForce(new Vector3(-2f, 4f, 0f));
 			this.myTransform.DORotate(new Vector3(0f, 0f, 900f), 1f, RotateMode.FastBeyond360);
 			base.Invoke("OnAutoRelease", 2f);
-			PoolUtil.Spawn<CoinNumber>("CoinNumber", this.myTransform.position).SpinUp(0x3e8);
+			PoolUtil.Spawn<CoinNumber>("CoinNumber", this.myTransform.position).SpinUp(1000);
 		}
 	}
 

@@ -64,15 +64,15 @@ public class BlackBox : ObjectBase
 	protected void CheckKillEnemyAbove()
 	{
 		float height = 0.46f;
-		float num = 0.46f;
-		float num2 = 0.05f;
-		Vector2 vector = this.myTransform.position;
-		vector.y += height * 0.5f + num2;
-		vector.x -= num * 0.5f;
-		RaycastHit2D raycastHit2D = Physics2D.Linecast(vector, vector + Vector2.right * num);
-		if (raycastHit2D.collider != null)
+		float lineWidth = 0.46f;
+		float gap = 0.05f;
+		Vector2 lineStart = this.myTransform.position;
+		lineStart.y += height * 0.5f + gap;
+		lineStart.x -= lineWidth * 0.5f;
+		RaycastHit2D hit = Physics2D.Linecast(lineStart, lineStart + Vector2.right * lineWidth);
+		if (hit.collider != null)
 		{
-			Collider2D collider = raycastHit2D.collider;
+			Collider2D collider = hit.collider;
 			if (collider.CompareTag("Goomba"))
 			{
 				collider.GetComponent<Goomba>().FreeFallDeath();

@@ -52,7 +52,7 @@ public class Bonus : BaseEnemy
 			{
 				GameManager.Instance.Player.OnGetMushroomBonus();
 			}
-			PoolUtil.Spawn<CoinNumber>("CoinNumber", this.myTransform.position).SpinUp(0xc8);
+			PoolUtil.Spawn<CoinNumber>("CoinNumber", this.myTransform.position).SpinUp(200);
 			SoundManager.Instance.playSfx("bigness");
 			if (base.gameObject.activeSelf)
 			{

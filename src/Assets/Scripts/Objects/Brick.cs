@@ -35,29 +35,29 @@ public class Brick : ObjectBase
 
 	protected void CheckAboveObject()
 	{
-		float num = 0.1f;
-		Vector2 vector = this.myTransform.position;
-		vector.y += this.heigh * 0.5f + num;
-		vector.x -= this.width * 0.5f;
-		RaycastHit2D raycastHit2D = Physics2D.Linecast(vector, vector + Vector2.right * this.width);
-		if (raycastHit2D.collider != null)
+		float gap = 0.1f;
+		Vector2 lineStart = this.myTransform.position;
+		lineStart.y += this.heigh * 0.5f + gap;
+		lineStart.x -= this.width * 0.5f;
+		RaycastHit2D hit = Physics2D.Linecast(lineStart, lineStart + Vector2.right * this.width);
+		if (hit.collider != null)
 		{
-			Collider2D collider = raycastHit2D.collider;
+			Collider2D collider = hit.collider;
 			if (collider.CompareTag("Goomba"))
 			{
 				collider.GetComponent<Goomba>().FreeFallDeath();
 			}
 			else if (collider.CompareTag("Coin"))
 			{
-				Coin component = collider.GetComponent<Coin>();
-				if (component != null)
+				Coin coin = collider.GetComponent<Coin>();
+				if (coin != null)
 				{
-					component.SpinUp(true, false);
+					coin.SpinUp(true, false);
 				}
-				CoinSwing component2 = collider.GetComponent<CoinSwing>();
-				if (component2 != null)
+				CoinSwing coinSwing = collider.GetComponent<CoinSwing>();
+				if (coinSwing != null)
 				{
-					component2.SpinUp(true, false);
+					coinSwing.SpinUp(true, false);
 				}
 			}
 		}
@@ -87,7 +87,7 @@ public class Brick : ObjectBase
 	public void PingpongUpDown()
 	{
 		SoundManager.Instance.playSfx("bump");
-		DG.Tweening.DOTween.Sequence().AppendInterval(0.01f).AppendCallback(delegate
+		DOTween.Sequence().AppendInterval(0.01f).AppendCallback(delegate
 		{
 			this.moving = true;
 			float yDownValue = this.myTransform.position.y;
@@ -214,24 +214,24 @@ public class Brick : ObjectBase
 
 	public void ShowBox()
 	{
-		string text = string.Empty;
+		string prefabName = string.Empty;
 		switch (this.blackBoxType)
 		{
 		case BoxBonusType.COIN_BONUS:
-			text = "CoinBox";
+			prefabName = "CoinBox";
 			break;
 		case BoxBonusType.FLOWER_BONUS:
-			text = "FlowerBox";
+			prefabName = "FlowerBox";
 			break;
 		case BoxBonusType.MUSHROOM_BONUS:
-			text = "MushRoomBox";
+			prefabName = "MushRoomBox";
 			break;
 		case BoxBonusType.STAR_BONUS:
-			text = "StarBox";
+			prefabName = "StarBox";
 			break;
 		}
-		BlackBox blackBox = PoolUtil.Spawn<BlackBox>(text, this.myTransform.position);
-		if (text == "StarBox")
+		BlackBox blackBox = PoolUtil.Spawn<BlackBox>(prefabName, this.myTransform.position);
+		if (prefabName == "StarBox")
 		{
 			blackBox.starTime = this.starTime;
 		}

@@ -23,14 +23,14 @@ public class CoinNumber : PoolObject
 		GameManager.Instance.AddScore(score);
 		this.text.text = score.ToString();
 		Sequence sequence = DOTween.Sequence();
-		float num = 2f;
+		float duration = 2f;
 		Color endValue = this.text.color;
 		endValue.a = 0f;
-		DOTween.To(() => this.text.color, delegate(Color Color)
+		DOTween.To(() => this.text.color, delegate(Color color)
 		{
-			this.text.color = Color;
-		}, endValue, num);
-		sequence.Append(this.myTransform.DOLocalMoveY(this.myTransform.localPosition.y + 1f, num, false)).AppendCallback(delegate()
+			this.text.color = color;
+		}, endValue, duration);
+		sequence.Append(this.myTransform.DOLocalMoveY(this.myTransform.localPosition.y + 1f, duration, false)).AppendCallback(delegate()
 		{
 			if (base.gameObject.activeSelf)
 			{
@@ -43,14 +43,14 @@ public class CoinNumber : PoolObject
 	{
 		this.text.text = message;
 		Sequence sequence = DOTween.Sequence();
-		float num = 3f;
+		float duration = 3f;
 		Color endValue = this.text.color;
 		endValue.a = 0.5f;
-		DOTween.To(() => this.text.color, delegate(Color Color)
+		DOTween.To(() => this.text.color, delegate(Color color)
 		{
-			this.text.color = Color;
-		}, endValue, num);
-		sequence.Append(this.myTransform.DOLocalMoveY(this.myTransform.localPosition.y + 1f, num, false)).AppendCallback(delegate()
+			this.text.color = color;
+		}, endValue, duration);
+		sequence.Append(this.myTransform.DOLocalMoveY(this.myTransform.localPosition.y + 1f, duration, false)).AppendCallback(delegate()
 		{
 			if (base.gameObject.activeSelf)
 			{

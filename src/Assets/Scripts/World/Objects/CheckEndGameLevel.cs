@@ -10,19 +10,17 @@ public class CheckEndGameLevel : MonoBehaviour
 		if (col.CompareTag("Player"))
 		{
 			base.GetComponent<Collider2D>().enabled = false;
-			float num = 1f;
+			float duration = 1f;
 			GameManager.Instance.CheckPointArchive(PrefManager.GetCheckPoint());
 			if (!string.IsNullOrEmpty(this.message))
 			{
 				GameManager.Instance.Player.SetIdle();
-				HudManager hudManager = UnityEngine.Object.FindObjectOfType<HudManager>();
-				hudManager.ShowMessage(this.message);
+				UnityEngine.Object.FindObjectOfType<HudManager>().ShowMessage(this.message);
 			}
 			GameManager.Instance.Player.enabled = false;
-			GameMode gameMode = PrefManager.GetGameMode();
-			if (gameMode == GameMode.SINGLE_PLAYER)
+			if (PrefManager.GetGameMode() == GameMode.SINGLE_PLAYER)
 			{
-				DG.Tweening.DOTween.Sequence().AppendInterval((!string.IsNullOrEmpty(this.message)) ? 3f : 1f).Append(base.transform.DOLocalMoveY(0.5f, num, false)).AppendCallback(delegate()
+				DOTween.Sequence().AppendInterval((!string.IsNullOrEmpty(this.message)) ? 3f : 1f).Append(base.transform.DOLocalMoveY(0.5f, duration, false)).AppendCallback(delegate()
                 {
                     GameManager.Instance.GameWin();
 				});
