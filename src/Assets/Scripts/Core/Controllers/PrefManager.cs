@@ -32,7 +32,7 @@ public class PrefManager : MonoBehaviour
 	
 	public static bool GetBool(PrefKey key, bool defaulValue)
 	{
-		return PlayerPrefs.GetInt (key.ToString (), defaulValue ? 1 : 0) == 1 ? true : false;
+		return PlayerPrefs.GetInt (key.ToString (), defaulValue ? 1 : 0) == 1;
 	}
 	
 	public static void SetFloat(PrefKey key, float value)
@@ -75,12 +75,12 @@ public class PrefManager : MonoBehaviour
 
     public static bool IsFlowerBonus() {
         GameMode mode = GetGameMode();
-        return (PlayerPrefs.GetInt("flower" + mode.ToString()) == 1) ? true : false;
+        return PlayerPrefs.GetInt("flower" + mode.ToString()) == 1;
     }
 
     public static bool IsLargeBody() {
         GameMode mode = GetGameMode();
-        return (PlayerPrefs.GetInt("body" + mode.ToString()) == 1) ? true : false;
+        return PlayerPrefs.GetInt("body" + mode.ToString()) == 1;
     }
 
     public static GameMode GetGameMode() {
@@ -88,7 +88,7 @@ public class PrefManager : MonoBehaviour
     }
 
     public static void SetGameMode(GameMode mode) {
-        SetBool(PrefKey.GameMode, (mode == GameMode.Modern) ? true : false);
+        SetBool(PrefKey.GameMode, mode == GameMode.Modern);
     }
 
     public static int CurrentLife() {
@@ -155,12 +155,10 @@ public class PrefManager : MonoBehaviour
         int checkPoint = GetCheckPoint();
         GameMode mode = GetGameMode();
         if (mode == GameMode.Classic) {
-            int levelFirst = (checkPoint - 1) * 4 + 1;
-            return levelFirst;
+            return (checkPoint - 1) * 4 + 1;
         }
         else {
-            int levelFirst = (checkPoint - 1) * 3 + 1;
-            return levelFirst;
+            return (checkPoint - 1) * 3 + 1;
         }
        
     }

@@ -14,7 +14,6 @@ public class TilePositionAligner : MonoBehaviour {
 		BoxCollider2D collider = GetComponent<BoxCollider2D>();
 		if (collider != null) {
 			Vector3 myPos = transform.position;
-			myPos.x = myPos.x;
 			myPos.y = myPos.y - 0.23f + collider.size.y/2 - heighError;
 			transform.position = myPos;
 			aligned = true;
