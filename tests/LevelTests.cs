@@ -52,9 +52,9 @@ public class LevelTests : LevelTest
 		Host.Step(60);
 		Hold(KeyCode.DownArrow, 5);
 		Assert.Equal(CharacterState.SHITDOWN, player.State);
-		Assert.Equal(0.32f, player.Scaler.CurrentHeigh);
+		Assert.Equal(Player.PLAYER_SMALL_SHITDOWN_SIZE.y, player.Scaler.CurrentHeigh);
 		Host.Step(2);
-		Assert.Equal(0.46f, player.Scaler.CurrentHeigh);
+		Assert.Equal(Player.PLAYER_SMALL_STAND_SIZE.y, player.Scaler.CurrentHeigh);
 
 		Hold(KeyCode.Space, 1);
 		Host.Step(10);
@@ -124,7 +124,7 @@ public class LevelTests : LevelTest
 		Place(11, 0.231f);
 		Host.Step(240);
 		Assert.Equal(BodyState.LARGE, player.bodyState);
-		Assert.Equal(0.92f, player.Scaler.CurrentHeigh);
+		Assert.Equal(Player.PLAYER_LARGE_STAND_SIZE.y, player.Scaler.CurrentHeigh);
 
 		PoolUtil.Spawn<Bonus>("FlowerBonus", Position).GrowUp();
 		Host.Step(40);

@@ -96,7 +96,7 @@ public static class Scenes
 		GameObject playerObject = Make("Player", 0, 0.231f, "Player");
 		playerObject.AddComponent<tk2dSprite>();
 		playerObject.AddComponent<tk2dSpriteAnimator>();
-		Box(playerObject, 0.2f, 0.46f, false);
+		Box(playerObject, Player.PLAYER_SMALL_STAND_SIZE.x, Player.PLAYER_SMALL_STAND_SIZE.y, false);
 		Body(playerObject);
 		playerObject.AddComponent<Prime31.CharacterController2D>();
 		playerObject.AddComponent<Scaler>();
