@@ -145,7 +145,7 @@ public class HomeManager : BaseUIManager
     void Update() {
         if (Input.GetKeyDown(KeyCode.Escape)) {
             SoundManager.Instance.playSfx("click");
-            MyCrossAdPlugin.CrossAdsManager.Instance.ShowQuitGame();
+            CrossAdsManager.Instance.ShowQuitGame();
         }
     }
 }
